@@ -124,7 +124,7 @@ namespace AnyAdapter
                 string storeResource = _resourcesManagementConf.StorageResources.Find(sr => sr.Alias.Equals(storeRuleResourceAlias)).Path;
                 filePath =
                     storeResource
-                    + GeStorageFolder(_resourcesManagementConf.StorageResources.Find(sr => sr.Alias.Equals(storeRuleResourceAlias)), f.FolderPath) + path + file;
+                    + GetStorageFolder(_resourcesManagementConf.StorageResources.Find(sr => sr.Alias.Equals(storeRuleResourceAlias)), f.FolderPath) + path + file;
                 return true;
             }
             filePath = null;
@@ -181,7 +181,7 @@ namespace AnyAdapter
                 // Paths are joined by plain concatenation, so separators must already be present
                 // in the resource path, folder path and path argument.
                 filePath = storeResource
-                    + GeStorageFolder(storageResource, f.FolderPath) 
+                    + GetStorageFolder(storageResource, f.FolderPath) 
                     + path + file;
 
                 /// se o arquivo esta no azure, faca a verificacao para baixar
@@ -199,7 +199,7 @@ namespace AnyAdapter
 
                     /// se nao existe o arquivo na pasta temporaria, faca o download
                     if(!File.Exists(getFile.FullName))
-                        AzureStorageFileShareHelper.DownloadFile(file, GeStorageFolder(storageResource, f.FolderPath), getFile, overwrite: false);
+                        AzureStorageFileShareHelper.DownloadFile(file, GetStorageFolder(storageResource, f.FolderPath), getFile, overwrite: false);
                 }
 
                 return true;
@@ -213,7 +213,7 @@ namespace AnyAdapter
         /// Builds the folder segment for a folder type by comparing enum names as strings, so both
         /// sides must share member names even if their numeric values differ.
         /// </summary>
-        private string GeStorageFolder(StorageResource storageResource, FolderPathTypeEnum adapter)
+        private string GetStorageFolder(StorageResource storageResource, FolderPathTypeEnum adapter)
         {
             FolderPath folderPath = null;
 
