@@ -154,8 +154,7 @@ namespace AnyAdapter
         {
             _resourceAliasOnFileMap = fileMap.Alias;
             var resource = _resourcesManagementConf.StorageResources.Find(sr => sr.Alias.Equals(_resourceAliasOnFileMap));
-            bool isAzure = StorageModeIsAzure(resource);
-            _fileIsInAzure = isAzure;
+            _fileIsInAzure = StorageModeIsAzure(resource);
         }
 
         /// <summary>
