@@ -187,18 +187,17 @@ namespace AnyAdapter
                 /// Aqui é para garantir que pode se manipular um arquivo. Fazendo também com que o retorno da Action MD5 tenha conteúdo
                 if (_fileIsInAzure)
                 {
-                    FileInfo getFile = null;
                     string tempFolder = ConfigurationManager.AppSettings["Repository"]; /// aqui é para pegar a raiz do repositorio local
 
                     /// monta o endereco do arquivo
-                    getFile = new FileInfo(tempFolder + path + file);
+                    FileInfo localFile = new FileInfo(tempFolder + path + file);
 
                     /// muda o caminho do arquivo para o caminho do arquivo que esta em arquivo temporario
-                    filePath = getFile.FullName;
+                    filePath = localFile.FullName;
 
                     /// se nao existe o arquivo na pasta temporaria, faca o download
-                    if(!File.Exists(getFile.FullName))
-                        AzureStorageFileShareHelper.DownloadFile(file, GetStorageFolder(storageResource, f.FolderPath), getFile, overwrite: false);
+                    if(!File.Exists(localFile.FullName))
+                        AzureStorageFileShareHelper.DownloadFile(file, GetStorageFolder(storageResource, f.FolderPath), localFile, overwrite: false);
                 }
 
                 return true;
