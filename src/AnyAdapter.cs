@@ -117,14 +117,14 @@ namespace AnyAdapter
         /// </summary>
         public bool GetFileStorageData(string file, out string filePath, string path = "")
         {
-            var f = ArchiveFileResourceMapGenerated.Repository.GetFileResouceMapByTypeAndFileId(file: file);
-            if (f != null)
+            var fileMap = ArchiveFileResourceMapGenerated.Repository.GetFileResouceMapByTypeAndFileId(file: file);
+            if (fileMap != null)
             {
-                string storeRuleResourceAlias = f.Alias;
+                string storeRuleResourceAlias = fileMap.Alias;
                 string storeResource = _resourcesManagementConf.StorageResources.Find(sr => sr.Alias.Equals(storeRuleResourceAlias)).Path;
                 filePath =
                     storeResource
-                    + GetStorageFolder(_resourcesManagementConf.StorageResources.Find(sr => sr.Alias.Equals(storeRuleResourceAlias)), f.FolderPath) + path + file;
+                    + GetStorageFolder(_resourcesManagementConf.StorageResources.Find(sr => sr.Alias.Equals(storeRuleResourceAlias)), fileMap.FolderPath) + path + file;
                 return true;
             }
             filePath = null;
@@ -164,15 +164,15 @@ namespace AnyAdapter
         /// </summary>
         public bool GetFileStorageData(string file, out string filePath, out string alias, out FolderPathTypeEnum? adapter, string path = "")
         {
-            var f = ArchiveFileResourceMapGenerated.Repository.GetFileResouceMapByTypeAndFileId(file: file);
-            if (f != null)
+            var fileMap = ArchiveFileResourceMapGenerated.Repository.GetFileResouceMapByTypeAndFileId(file: file);
+            if (fileMap != null)
             {
                 // Sets _fileIsInAzure as instance state, so this must run before the check below;
                 // concurrent calls on one instance can overwrite each other's flag.
-                VerifyFileMapAliasIsAzure(f); /// desde o mapa que o alias se encontra
+                VerifyFileMapAliasIsAzure(fileMap); /// desde o mapa que o alias se encontra
 
-                string storeRuleResourceAlias = alias = f.Alias;
-                adapter = f.FolderPath;
+                string storeRuleResourceAlias = alias = fileMap.Alias;
+                adapter = fileMap.FolderPath;
 
                 StorageResource storageResource = _resourcesManagementConf.StorageResources.Find(sr => sr.Alias.Equals(storeRuleResourceAlias));
                 string storeResource = storageResource.Path;
@@ -180,7 +180,7 @@ namespace AnyAdapter
                 // Paths are joined by plain concatenation, so separators must already be present
                 // in the resource path, folder path and path argument.
                 filePath = storeResource
-                    + GetStorageFolder(storageResource, f.FolderPath) 
+                    + GetStorageFolder(storageResource, fileMap.FolderPath) 
                     + path + file;
 
                 /// se o arquivo esta no azure, faca a verificacao para baixar
@@ -197,7 +197,7 @@ namespace AnyAdapter
 
                     /// se nao existe o arquivo na pasta temporaria, faca o download
                     if(!File.Exists(localFile.FullName))
-                        AzureStorageFileShareHelper.DownloadFile(file, GetStorageFolder(storageResource, f.FolderPath), localFile, overwrite: false);
+                        AzureStorageFileShareHelper.DownloadFile(file, GetStorageFolder(storageResource, fileMap.FolderPath), localFile, overwrite: false);
                 }
 
                 return true;
